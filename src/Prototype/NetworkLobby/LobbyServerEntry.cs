@@ -31,5 +31,11 @@ namespace Prototype.NetworkLobby
 
             GetComponent<Image>().color = c;
         }
+
+        // The lobby manager's own callback starts its client on the joined match.
+        void JoinMatch(NetworkID networkID, LobbyManager lobbyManager)
+        {
+            lobbyManager.matchMaker.JoinMatch(networkID, "", "", "", 0, 0, lobbyManager.OnMatchJoined);
+        }
     }
 }
