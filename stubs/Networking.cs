@@ -56,8 +56,10 @@ namespace UnityEngine.Networking
                 foreach (FieldInfo f in b.GetType().GetFields(Members))
                 {
                     string hook = f.GetCustomAttribute<SyncVarAttribute>()?.hook;
+                    if (hook == null)
+                        continue;
                     object value = f.GetValue(b);
-                    if (hook != null && !first && !Equals(b.m_synced[f], value))
+                    if (!first && !Equals(b.m_synced[f], value))
                         b.GetType().GetMethod(hook, Members).Invoke(b, BindingFlags.DoNotWrapExceptions, null, new[] { value }, null);
                     b.m_synced[f] = value;
                 }
