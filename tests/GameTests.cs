@@ -12,13 +12,11 @@ public class GameTests : SceneTest
     private static Transform Marker { get { return Tank.Find("spriteMarker"); } }
     private static Transform Muzzle { get { return Tank.Find("muzzle"); } }
 
-    /// <summary>Loads the game scene with the tank as another player's copy, before its first frame.</summary>
-    private static void LoadWithRemoteTank()
+    /// <summary>Turns the tank into another player's copy.</summary>
+    private static void MakeTankRemote()
     {
-        SceneManager.LoadScene("gamescene");
         foreach (NetworkBehaviour script in Find("PlayerTank").GetComponents<NetworkBehaviour>())
             script.isLocalPlayer = false;
-        Do("wait 0.01");
     }
 
     [Test]
@@ -116,7 +114,9 @@ public class GameTests : SceneTest
     [Test]
     public void AnotherPlayersCopyHidesItsFireButtonAndLeavesTheHudScore()
     {
-        LoadWithRemoteTank();
+        SceneManager.LoadScene("gamescene");
+        MakeTankRemote();
+        Do("wait 0.01");
         Assert.That(Find("btn_fire").activeSelf, Is.False);
         Find<Score>("PlayerTank").m_currentScore = 7;
         Do("wait 0.01");
@@ -150,8 +150,7 @@ public class GameTests : SceneTest
         Do("key DownArrow 0.5");
         Assert.That(Marker.position.y, Is.EqualTo(2.5).Within(0.02));
 
-        foreach (NetworkBehaviour script in Find("PlayerTank").GetComponents<NetworkBehaviour>())
-            script.isLocalPlayer = false;
+        MakeTankRemote();
         Vector3 synced = Muzzle.position;
         Muzzle.position = new Vector3(0, 9, 9);
         Do("wait 0.01");
