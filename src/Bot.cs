@@ -142,7 +142,7 @@ public class Bot : NetworkBehaviour
                 // Beyond 10 units the bot chases; closer in it stops and only turns.
                 if (Vector3.Distance(m_transform.position, m_player.transform.position) >= 10.0f)
                 {
-                    m_findTimer--;
+                    m_findTimer -= Time.deltaTime;
                     if (m_findTimer <= 0)
                     {
                         m_agent.SetDestination(m_player.transform.position);

@@ -32,7 +32,7 @@ public class RadarEffect : NetworkBehaviour
 
     // Use this for initialization
     void Start () {
-		
+		m_image.color = m_color;
 	}
 	
 	// Update is called once per frame

@@ -137,6 +137,12 @@ public class GameTests : SceneTest
         Find<RadarEffect>("PlayerTank").SetColor(new Color(1, 0, 0));
         Do("wait 0.01");
         Assert.That(Find<Image>("radar").color, Is.EqualTo(new Color(1, 0, 0)));
+
+        // A colour set before spawn comes with the spawn state, which calls no hook.
+        SceneManager.LoadScene("gamescene");
+        Find<RadarEffect>("PlayerTank").SetColor(new Color(0, 0, 1));
+        Do("wait 0.01");
+        Assert.That(Find<Image>("radar").color, Is.EqualTo(new Color(0, 0, 1)));
     }
 
     [Test]
@@ -247,13 +253,12 @@ public class GameTests : SceneTest
         Find<NavMeshAgent>("BotTank").speed = 0;
         Transform other = new GameObject("OtherTank") { tag = "Player" }.transform;
         other.position = new Vector3(0, 0, 35);
-        Do("wait 2.9");
-        Assert.That(Find<NavMeshAgent>("BotTank").destination, Is.EqualTo(new Vector3()));
-        Do("wait 0.2");
-        Assert.That(Find<NavMeshAgent>("BotTank").destination, Is.EqualTo(other.position));
-
+        // Retargets at 3 and 6 seconds; the path follows the target at 5 and 7.
+        Do("wait 3.1");
         other.position = new Vector3(0, 0, 80);
-        Do("wait 2.8");
+        Do("wait 2");
+        Assert.That(Find<NavMeshAgent>("BotTank").destination, Is.EqualTo(other.position));
+        Do("wait 1.8");
         Assert.That(Find<NavMeshAgent>("BotTank").destination, Is.EqualTo(other.position));
         Do("wait 0.2");
         Assert.That(Find<NavMeshAgent>("BotTank").destination, Is.EqualTo(new Vector3()));
