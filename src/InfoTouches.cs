@@ -136,18 +136,4 @@ public class InfoTouches : NetworkBehaviour
 			cameraSub.transform.Rotate (rotateVet0);
 
 	}
-	#region UNet version
-	void UNetVersion() {}
-
-	public override bool OnSerialize(NetworkWriter writer, bool forceAll) {
-		bool written = false;
-		return written;
-	}
-
-
-	public override void OnDeserialize (NetworkReader reader, bool initialState)
-	{
-		
-	}
-	#endregion
 }

@@ -17,9 +17,6 @@ namespace UnityEngine.Networking
         public string hook;
     }
 
-    public class NetworkWriter { }
-    public class NetworkReader { }
-
     public static class NetworkServer
     {
         public static bool active;
@@ -42,9 +39,6 @@ namespace UnityEngine.Networking
             base.ClearRunState();
             m_synced = null;
         }
-
-        public virtual bool OnSerialize(NetworkWriter writer, bool initialState) { return false; }
-        public virtual void OnDeserialize(NetworkReader reader, bool initialState) { }
 
         /// <summary>Calls the hooks of SyncVars changed since the last frame; the first value seen calls none.</summary>
         internal static void SendSyncVars()
