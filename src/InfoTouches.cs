@@ -62,8 +62,8 @@ public class InfoTouches : NetworkBehaviour
 			Vector3 moveVet = new Vector3 ();
 			GameObject cameraSub = GameObject.Find ("SubCamera").gameObject;
 			Vector3 rotateVet = new Vector3 ();
-			Vector3 rotateVet1 = new Vector3 ();
-			Vector3 rotateVet2 = new Vector3 ();
+			Vector3 muzzleRotateVet = new Vector3 ();
+			Vector3 barrleRotateVet = new Vector3 ();
 			if (lefty > 0) {
 				moveVet.z += m_speed * Time.deltaTime;
 			} else if (lefty < 0) {
@@ -108,8 +108,8 @@ public class InfoTouches : NetworkBehaviour
 				// The marker only rises while it is at most 3.6 above the tank, and only falls
 				// while it is at least 0.6 above it.
 				if (m_spriteMarker.transform.position.y <= 3.6f + transform.position.y) {
-					rotateVet1.x -= m_targetSpeed * 10 * Time.deltaTime;
-					rotateVet2.x -= m_targetSpeed * 10 * Time.deltaTime;
+					muzzleRotateVet.x -= m_targetSpeed * 10 * Time.deltaTime;
+					barrleRotateVet.x -= m_targetSpeed * 10 * Time.deltaTime;
 					m_spriteMarker.transform.position += new Vector3 (0, m_targetSpeed * Time.deltaTime, 0);
 					m_muzzle.transform.position += new Vector3 (0, m_targetSpeed * Time.deltaTime, 0);
 				}
@@ -117,23 +117,23 @@ public class InfoTouches : NetworkBehaviour
 			}
 			if (righty < -.3f) {
 				if (m_spriteMarker.transform.position.y >= .6f + transform.position.y) {
-					rotateVet1.x += m_targetSpeed * 10 * Time.deltaTime;
-					rotateVet2.x += m_targetSpeed * 10 * Time.deltaTime;
+					muzzleRotateVet.x += m_targetSpeed * 10 * Time.deltaTime;
+					barrleRotateVet.x += m_targetSpeed * 10 * Time.deltaTime;
 					m_spriteMarker.transform.position -= new Vector3 (0, m_targetSpeed * Time.deltaTime, 0);
 					m_muzzle.transform.position -= new Vector3 (0, m_targetSpeed * Time.deltaTime, 0);
 				}
 			}
-			m_muzzle.transform.Rotate (rotateVet1);
-			m_barrle.transform.Rotate (rotateVet2);
+			m_muzzle.transform.Rotate (muzzleRotateVet);
+			m_barrle.transform.Rotate (barrleRotateVet);
 			// Translate is in local space, so driving follows the tank's current heading.
 			transform.Translate (moveVet);
 			transform.Rotate (rotateVet);
 
-			Vector3 rotateVet0 = new Vector3 ();
+			Vector3 cameraRotateVet = new Vector3 ();
 			// The sub-camera turns about its own z by the opposite of the tank's yaw, so it
 			// counter-rotates against each turn.
-			rotateVet0.z = -rotateVet.y;
-			cameraSub.transform.Rotate (rotateVet0);
+			cameraRotateVet.z = -rotateVet.y;
+			cameraSub.transform.Rotate (cameraRotateVet);
 
 	}
 }
