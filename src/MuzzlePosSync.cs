@@ -35,8 +35,6 @@ public class MuzzlePosSync : NetworkBehaviour
 		m_barrleRot = barrleRot;
 		m_muzzlePos = muzPos;
 		m_spriteMarkerPos = spmPos;
-
-		var myc = GetComponent<MyPlayerController>();
 	}
 
     void Update()
@@ -46,32 +44,32 @@ public class MuzzlePosSync : NetworkBehaviour
 
 		if (isLocalPlayer)
         {
-			Vector3 m_spriteMarkerVector = m_spriteMarker.transform.position;
+			Vector3 spriteMarkerVector = m_spriteMarker.transform.position;
 			Vector3 muzzleVector = m_muzzle.transform.position;
 
 			if (Input.GetKey(KeyCode.UpArrow))
 			{			
 				// Raising stops once the marker is 3.6 units above the player's origin; lowering
 				// stops at 0.6. Each step can overshoot by one frame.
-				if ((m_spriteMarkerVector.y <= 3.6f + transform.position.y))
+				if ((spriteMarkerVector.y <= 3.6f + transform.position.y))
 				{
 					// Ten degrees of tilt per unit of marker travel, so rotation and height stay
 					// in step.
 					rotation.x -= m_targetSpeed * 10f * Time.deltaTime;
                     barrleRotation.x -= m_targetSpeed * 10f * Time.deltaTime;
-					m_spriteMarkerVector.y += m_targetSpeed * Time.deltaTime;
+					spriteMarkerVector.y += m_targetSpeed * Time.deltaTime;
 					muzzleVector.y += m_targetSpeed * Time.deltaTime;
 				}
 			}
 
 			if (Input.GetKey(KeyCode.DownArrow))
 			{				
-				if ((m_spriteMarkerVector.y >= 0.6f + transform.position.y))
+				if ((spriteMarkerVector.y >= 0.6f + transform.position.y))
 				{
 					rotation.x += m_targetSpeed * 10f * Time.deltaTime;
                     barrleRotation.x += m_targetSpeed * 10f * Time.deltaTime;
 					muzzleVector.y -= m_targetSpeed * Time.deltaTime;
-					m_spriteMarkerVector.y -= m_targetSpeed * Time.deltaTime;
+					spriteMarkerVector.y -= m_targetSpeed * Time.deltaTime;
 				}
 			}
 			
@@ -79,9 +77,9 @@ public class MuzzlePosSync : NetworkBehaviour
 			m_barrle.transform.Rotate(barrleRotation);
 
 			m_muzzle.transform.position = muzzleVector;
-			m_spriteMarker.transform.position = m_spriteMarkerVector;			
+			m_spriteMarker.transform.position = spriteMarkerVector;			
             // Sent every frame, even when no key changed the aim.
-            CmdChangeRot(muzzleVector, m_spriteMarkerVector, m_muzzle.transform.rotation, m_barrle.transform.rotation);
+            CmdChangeRot(muzzleVector, spriteMarkerVector, m_muzzle.transform.rotation, m_barrle.transform.rotation);
 		}
 		else
 		{
