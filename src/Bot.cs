@@ -85,8 +85,8 @@ public class Bot : NetworkBehaviour
         Vector3 _oldAngles = m_transform.eulerAngles;
         m_transform.LookAt(m_player.transform);
         float _newAngle = m_transform.eulerAngles.y;
-        float degPerSecond = 30.0f * Time.deltaTime;
-        float _angle = Mathf.MoveTowardsAngle(_oldAngles.y, _newAngle, degPerSecond);
+        float degPerFrame = 30.0f * Time.deltaTime;
+        float _angle = Mathf.MoveTowardsAngle(_oldAngles.y, _newAngle, degPerFrame);
         m_transform.eulerAngles = new Vector3(0, _angle, 0);
     }
 
